@@ -1,0 +1,9 @@
+namespace ConfigurationCard
+{
+    class pubilc
+    {
+        public pubilc()
+        {
+        }
+    }
+}
