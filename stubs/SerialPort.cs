@@ -1,7 +1,8 @@
 // Stand-in for System.IO.Ports.SerialPort with an x55 reader attached, compiled in only with ReaderStub=true
 // (and always into the tests). No reader is attached to the machines this builds on, and Mono's SerialPort
 // never raises DataReceived, where the form reads the reader's answers, and cannot open a pseudo-terminal
-// ("Inappropriate ioctl for device"). The reader is on COM3; nothing is attached to COM1.
+// ("Inappropriate ioctl for device"). The reader is on COM3; nothing is attached to COM1 or COM2. As on Windows,
+// a port that is open can't be opened again until it is closed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +18,7 @@ namespace ConfigurationCard
 
         private const string ReaderPort = "COM3";
         private static readonly x55Command x55 = new x55Command();
+        private static readonly HashSet<string> openPorts = new HashSet<string>();
         private readonly string portName;
         private readonly List<byte> input = new List<byte>();
 
@@ -39,7 +41,7 @@ namespace ConfigurationCard
 
         public static string[] GetPortNames()
         {
-            return new[] { "COM1", ReaderPort };
+            return new[] { "COM1", "COM2", ReaderPort };
         }
 
         public void Open()
@@ -48,12 +50,26 @@ namespace ConfigurationCard
             {
                 throw new IOException("The port '" + portName + "' does not exist.");
             }
+            lock (openPorts)
+            {
+                if (!openPorts.Add(portName))
+                {
+                    throw new UnauthorizedAccessException("Access to the port '" + portName + "' is denied.");
+                }
+            }
             IsOpen = true;
         }
 
         public void Close()
         {
-            IsOpen = false;
+            lock (openPorts)
+            {
+                if (IsOpen)
+                {
+                    openPorts.Remove(portName);
+                }
+                IsOpen = false;
+            }
         }
 
         public void Dispose()

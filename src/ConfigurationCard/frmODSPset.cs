@@ -125,6 +125,11 @@ namespace ConfigurationCard
                 setStatusLable(false);
                 return;
             }
+            if (serialport != null)
+            {
+                serialport.DataReceived -= new SerialDataReceivedEventHandler(prtComPort_SockRead);
+                serialport.Dispose();
+            }
             serialport = null;
 
             serialport = new SerialPort(cmbComPort.Text, 9600, Parity.None, 8, StopBits.One);

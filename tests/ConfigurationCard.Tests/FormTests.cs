@@ -79,6 +79,14 @@ namespace ConfigurationCard.Tests
         [Fact]
         public void ChoosingAPortOpensIt()
         {
+            ChoosePort(form, "COM2");
+            ChoosePort(form, "COM1");
+            Assert.Equal("COM1 OPENED", Status);
+            using (var released = new SerialPort("COM2", 9600, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One))
+            {
+                released.Open();
+            }
+
             ChoosePort(form, "COM3");
             Assert.Equal("COM3 OPENED", Status);
             Assert.True(Find<Button>(form, "btnConnect").Enabled);
