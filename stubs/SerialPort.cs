@@ -124,12 +124,12 @@ namespace ConfigurationCard
         {
             byte[] data = new byte[0];
             byte code = 0xC0;
-            if (frame[7] == x55Command.SetDate)
+            if (frame[7] == x55Command.SetData)
             {
                 ReaderSettings = new byte[4];
                 Array.Copy(frame, 8, ReaderSettings, 0, 4);
             }
-            else if (frame[7] == x55Command.GetDate)
+            else if (frame[7] == x55Command.GetData)
             {
                 code = 0xC2;
                 data = (byte[])ReaderSettings.Clone();

@@ -113,7 +113,7 @@ namespace ConfigurationCard
         {
             if (isx55found)
             {
-                sendRequestToX55(_x55Command.GetConfiguraitonCommand());
+                sendRequestToX55(_x55Command.GetConfigurationCommand());
             }
         }
 
@@ -244,7 +244,7 @@ namespace ConfigurationCard
                     Thread.Sleep(800);
                     if (!isSet)
                     {
-                        sendRequestToX55(_x55Command.GetConfiguraitonCommand());
+                        sendRequestToX55(_x55Command.GetConfigurationCommand());
 
                     }
                     else
@@ -356,7 +356,7 @@ namespace ConfigurationCard
         private void button1_Click(object sender, EventArgs e)
         {
 
-            sendRequestToX55(_x55Command.GetConnecitonCommand());
+            sendRequestToX55(_x55Command.GetConnectionCommand());
         }
 
         private void sendRequestToX55(byte[] request)
@@ -432,7 +432,7 @@ namespace ConfigurationCard
         {
             if (serialport != null && serialport.IsOpen)
             {
-                serialport.Write(_x55Command.GetDisConnecitonCommand(), 0, _x55Command.GetDisConnecitonCommand().Length);
+                serialport.Write(_x55Command.GetDisconnectionCommand(), 0, _x55Command.GetDisconnectionCommand().Length);
                 serialport.Close();
                 serialport.Dispose();
             }

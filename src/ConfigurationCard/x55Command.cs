@@ -6,18 +6,18 @@ namespace ConfigurationCard
     {
 
         public const byte StartConfiguration = 0X20;
-        public const byte SetDate = 0X21;
-        public const byte GetDate = 0X22;
+        public const byte SetData = 0X21;
+        public const byte GetData = 0X22;
         public const byte ResetReader = 0X23;
         public const byte EndConfiguration = 0X24;
 
-        public int dataLengthCommadOnly { get; private set; }
+        public int dataLengthCommandOnly { get; private set; }
 
         public int dataLengthWithData { get; private set; }
 
-        public byte PacketLenght { get ; set ; }
+        public byte PacketLength { get ; set ; }
         public byte DestId { get ; set ; }
-        public byte MeddageNum { get ; set ; }
+        public byte MessageNum { get ; set ; }
         public byte Checksum { get; set; }
 
         public byte[] Data { get; set; } = new byte[4];
@@ -26,15 +26,15 @@ namespace ConfigurationCard
         public   byte[] sync = { 0xFF, 0xFF, 0xFF, 0x22 };
 
 
-        private byte[] conectionCommand= { 0xFF, 0xFF, 0xFF, 0x22, 0x09, 0x13, 0x00, StartConfiguration, 0x5b };
-        private byte[] disConectionCommand = { 0xFF, 0xFF, 0xFF, 0x22, 0x09, 0x13, 0x00, EndConfiguration, 0x5f };
-        private byte[] ConfigurationCommand = { 0xFF, 0xFF, 0xFF, 0x22, 0x09, 0x13, 0x00, GetDate, 0x5d };
-        private byte[] installModeCommand = { 0xFF, 0xFF, 0xFF, 0x22, 0x09, 0x13, 0x00, GetDate, 0X00 };
+        private byte[] connectionCommand= { 0xFF, 0xFF, 0xFF, 0x22, 0x09, 0x13, 0x00, StartConfiguration, 0x5b };
+        private byte[] disconnectionCommand = { 0xFF, 0xFF, 0xFF, 0x22, 0x09, 0x13, 0x00, EndConfiguration, 0x5f };
+        private byte[] ConfigurationCommand = { 0xFF, 0xFF, 0xFF, 0x22, 0x09, 0x13, 0x00, GetData, 0x5d };
+        private byte[] installModeCommand = { 0xFF, 0xFF, 0xFF, 0x22, 0x09, 0x13, 0x00, GetData, 0X00 };
 
 
         public x55Command()
         {
-            dataLengthCommadOnly = 0x08;
+            dataLengthCommandOnly = 0x08;
             dataLengthWithData = 0x0c;
         }
 
@@ -43,30 +43,30 @@ namespace ConfigurationCard
 
         public byte getChecksum(byte[] ba)
         {
-            int chaksum = 0;
+            int checksum = 0;
             for (int val = 0; val < ba.Length - 1; val++)
             {
-                chaksum += ba[val];
+                checksum += ba[val];
             }
-            return (byte)chaksum;
+            return (byte)checksum;
         }
 
        
-        public byte[] GetConnecitonCommand()
+        public byte[] GetConnectionCommand()
         {
            
-            return conectionCommand;
+            return connectionCommand;
         }
-        public byte[] GetConfiguraitonCommand()
+        public byte[] GetConfigurationCommand()
         {
           
             return ConfigurationCommand;
         }
 
-        public byte[] GetDisConnecitonCommand()
+        public byte[] GetDisconnectionCommand()
         {
 
-            return disConectionCommand;
+            return disconnectionCommand;
         }
 
         public byte[] SetChecksum()
