@@ -151,7 +151,7 @@ namespace ConfigurationCard
             this.btnConnect.TabIndex = 12;
             this.btnConnect.Text = "Connect to Reader";
             this.btnConnect.UseVisualStyleBackColor = true;
-            this.btnConnect.Click += new System.EventHandler(this.button1_Click);
+            this.btnConnect.Click += new System.EventHandler(this.btnConnect_Click);
             // 
             // numOSDPAddress
             // 

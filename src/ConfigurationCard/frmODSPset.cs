@@ -20,7 +20,7 @@ namespace ConfigurationCard
         private bool isSet;
         private bool isNack;
 
-        private int messegeNum = 1;
+        private int messageNum = 1;
 
         public frmODSPset()
         {
@@ -38,7 +38,7 @@ namespace ConfigurationCard
 
         private void initform()
         {
-            setStatusLable(false);
+            setStatusLabel(false);
             btnConnect.Enabled = false;
             lblNoteInstallMode.Text = "Note: By clicking this button, the reader deletes the "+Environment.NewLine+"existing  key and sets the reader into non-secure mode.";
             OSDPAddress = (int)numOSDPAddress.Value;
@@ -80,21 +80,21 @@ namespace ConfigurationCard
             
         }
 
-        private void setStatusLable(bool v)
+        private void setStatusLabel(bool v)
         {
             if (v)
             {
-                setLblStaus("Connected", System.Drawing.Color.Green);
+                setLblStatus("Connected", System.Drawing.Color.Green);
             }
             else
             {
                 if (isx55found)
                 {
-                    setLblStaus("Bad Response from  reader", System.Drawing.Color.Red);
+                    setLblStatus("Bad Response from  reader", System.Drawing.Color.Red);
                 }
                 else
                 {
-                    setLblStaus("Not Connected", System.Drawing.Color.Red);
+                    setLblStatus("Not Connected", System.Drawing.Color.Red);
 
                 }
 
@@ -122,12 +122,12 @@ namespace ConfigurationCard
 
             if (cmbComPort.SelectedIndex == 0)
             {
-                setStatusLable(false);
+                setStatusLabel(false);
                 return;
             }
             if (serialport != null)
             {
-                serialport.DataReceived -= new SerialDataReceivedEventHandler(prtComPort_SockRead);
+                serialport.DataReceived -= new SerialDataReceivedEventHandler(serialport_DataReceived);
                 serialport.Dispose();
             }
             serialport = null;
@@ -145,15 +145,15 @@ namespace ConfigurationCard
             {
                 serialport.Dispose();
                 btnConnect.Enabled = false;
-                setLblStaus("can't open Port", System.Drawing.Color.Red);
+                setLblStatus("can't open Port", System.Drawing.Color.Red);
                 MessageBox.Show("can't open port");
                 return;
             }
 
             if (serialport.IsOpen)
             {
-                setLblStaus(cmbComPort.Text + " OPENED", System.Drawing.Color.Green);
-                serialport.DataReceived += new SerialDataReceivedEventHandler(prtComPort_SockRead);
+                setLblStatus(cmbComPort.Text + " OPENED", System.Drawing.Color.Green);
+                serialport.DataReceived += new SerialDataReceivedEventHandler(serialport_DataReceived);
                 btnConnect.Enabled = true;
 
             }
@@ -161,7 +161,7 @@ namespace ConfigurationCard
             {
                 serialport.Dispose();
                 btnConnect.Enabled = false;
-                setLblStaus("can't open Port", System.Drawing.Color.Red);
+                setLblStatus("can't open Port", System.Drawing.Color.Red);
                 MessageBox.Show("can't open port");
             }
         }
@@ -169,7 +169,7 @@ namespace ConfigurationCard
 
 
 
-        private void setLblStaus(string msg, System.Drawing.Color color)
+        private void setLblStatus(string msg, System.Drawing.Color color)
         {
             if (lblStatus.InvokeRequired)
             {
@@ -186,7 +186,7 @@ namespace ConfigurationCard
             }
         }
 
-        private void prtComPort_SockRead(object sender, SerialDataReceivedEventArgs e)
+        private void serialport_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             try
             {
@@ -194,7 +194,7 @@ namespace ConfigurationCard
                 {
                     byte[] buff = new byte[serialport.BytesToRead];
                     serialport.Read(buff, 0, buff.Length);
-                    parseRecivedData(buff);
+                    parseReceivedData(buff);
                 }
             }
             catch (Exception)
@@ -214,7 +214,7 @@ namespace ConfigurationCard
         }
 
 
-        private void parseRecivedData(byte[] buff)
+        private void parseReceivedData(byte[] buff)
         {
             if (buff.Length < 9 || buff.Length> 13)
             {
@@ -223,12 +223,12 @@ namespace ConfigurationCard
 
             isAck = true;
             this.UseWaitCursor = false;
-            if (buff[buff.Length-1] == _x55Command.getChecksum(buff) && buff[4] == buff.Length && buff[6] == messegeNum-1)
+            if (buff[buff.Length-1] == _x55Command.getChecksum(buff) && buff[4] == buff.Length && buff[6] == messageNum-1)
             {
-                byte[] synkArry = new byte[4];
+                byte[] syncArray = new byte[4];
 
-                Array.Copy(buff, 0, synkArry, 0, 4);
-                if (!synkArry.SequenceEqual(_x55Command.sync))
+                Array.Copy(buff, 0, syncArray, 0, 4);
+                if (!syncArray.SequenceEqual(_x55Command.sync))
                 {
                     isNack = true;
                     isx55found=false;
@@ -240,7 +240,7 @@ namespace ConfigurationCard
                   
                     isAck = true;
                     isx55found = true;
-                    setStatusLable(true);
+                    setStatusLabel(true);
                     Thread.Sleep(800);
                     if (!isSet)
                     {
@@ -249,7 +249,7 @@ namespace ConfigurationCard
                     }
                     else
                     {
-                        setLblStaus("Saved Successfully", System.Drawing.Color.Green);
+                        setLblStatus("Saved Successfully", System.Drawing.Color.Green);
                         isSet = false;
                     }
 
@@ -260,7 +260,7 @@ namespace ConfigurationCard
 
                     isNack = true;
                     isx55found = true;
-                    setLblStaus(_x55Command.GetNackString(buff[8]), System.Drawing.Color.Red);
+                    setLblStatus(_x55Command.GetNackString(buff[8]), System.Drawing.Color.Red);
                 }
 
                 if (buff[7] == 194)
@@ -273,7 +273,7 @@ namespace ConfigurationCard
                     }
                     else
                     {
-                        setLblStaus("Wrong OSDP status", System.Drawing.Color.Red);
+                        setLblStatus("Wrong OSDP status", System.Drawing.Color.Red);
                     }
 
                     // buff[9] drive address
@@ -284,7 +284,7 @@ namespace ConfigurationCard
                     }
                     else
                     {
-                        setLblStaus("Wrong OSDP Address", System.Drawing.Color.Red);
+                        setLblStatus("Wrong OSDP Address", System.Drawing.Color.Red);
                         return;
                     }
 
@@ -298,10 +298,10 @@ namespace ConfigurationCard
                     }
                     else
                     {
-                        setLblStaus("Wrong Host Controlled", System.Drawing.Color.Red);
+                        setLblStatus("Wrong Host Controlled", System.Drawing.Color.Red);
                         return;
                     }
-                    refrashFrm();
+                    refreshFrm();
                     return;
                 }
             }
@@ -309,7 +309,7 @@ namespace ConfigurationCard
             {
                 
                 isx55found = false;
-                setLblStaus("Invalid Data Received, Try Again", System.Drawing.Color.Red);
+                setLblStatus("Invalid Data Received, Try Again", System.Drawing.Color.Red);
 
 
             }
@@ -317,7 +317,7 @@ namespace ConfigurationCard
             
         }
 
-        private void refrashFrm()
+        private void refreshFrm()
         {
             if (this.InvokeRequired)
             {
@@ -353,7 +353,7 @@ namespace ConfigurationCard
 
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnConnect_Click(object sender, EventArgs e)
         {
 
             sendRequestToX55(_x55Command.GetConnectionCommand());
@@ -362,11 +362,11 @@ namespace ConfigurationCard
         private void sendRequestToX55(byte[] request)
         {
             this.UseWaitCursor = true;
-            request[6] = (byte)messegeNum;
+            request[6] = (byte)messageNum;
             request[request.Length - 1] = _x55Command.getChecksum(request);
          
     
-            messegeNum++;
+            messageNum++;
             
             int count = 0;
             isAck = false;
@@ -387,7 +387,7 @@ namespace ConfigurationCard
                     if (count == 5)
                     {
                         this.UseWaitCursor = false;
-                        setLblStaus("Can't connect to reader", System.Drawing.Color.Red);
+                        setLblStatus("Can't connect to reader", System.Drawing.Color.Red);
                         return;
                     
                     }
