@@ -269,7 +269,7 @@ namespace ConfigurationCard
                     //buff[8] isOSDP
                     if (buff[8] <= 1)
                     {
-                        isOSDP = buff[8] == 1 ? true : false;
+                        isOSDP = buff[8] == 1;
                     }
                     else
                     {
@@ -293,7 +293,7 @@ namespace ConfigurationCard
                     if (buff[11] <= 1)
                     {
 
-                        isHostControlled = buff[11] == 1 ? true : false;
+                        isHostControlled = buff[11] == 1;
 
                     }
                     else
@@ -416,7 +416,7 @@ namespace ConfigurationCard
 
             _x55Command.SendData[5] = 0x13;
             _x55Command.SendData[6] = 0x00;
-            _x55Command.SendData[7] = 0x21;
+            _x55Command.SendData[7] = x55Command.SetData;
             _x55Command.SendData[4] = (byte)(_x55Command.SendData.Length + 1);
             _x55Command.SendData = _x55Command.SetChecksum();
 
