@@ -58,8 +58,11 @@ namespace ConfigurationCard.Tests
 
         private static void ConnectAndReadSettings(Form window)
         {
+            // The connect request's retry loop wakes 1.5 s after sending and sends again when the
+            // last request is unanswered, taking that request's answer: a person waits that long.
+            DateTime retried = DateTime.Now.AddSeconds(2);
             Connect(window, "COM3");
-            WaitFor(() => Find<CheckBox>(window, "ckbIsOSDP").Enabled);
+            WaitFor(() => Find<CheckBox>(window, "ckbIsOSDP").Enabled && DateTime.Now > retried);
         }
 
         private string Status
