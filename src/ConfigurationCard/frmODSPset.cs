@@ -80,9 +80,9 @@ namespace ConfigurationCard
             
         }
 
-        private void setStatusLabel(bool v)
+        private void setStatusLabel(bool connected)
         {
-            if (v)
+            if (connected)
             {
                 setLblStatus("Connected", System.Drawing.Color.Green);
             }
